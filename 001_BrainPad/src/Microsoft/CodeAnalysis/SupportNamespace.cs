@@ -14,6 +14,8 @@ namespace System.Runtime.CompilerServices
     [System.AttributeUsage(System.AttributeTargets.Module, AllowMultiple = false, Inherited = false)]
     internal sealed partial class RefSafetyRulesAttribute : System.Attribute
     {
+        public readonly int Version;
+
         /// <summary>
         /// Records which version of the ref safety rules the module uses.
         /// </summary>
