@@ -41,7 +41,7 @@ public static class BrainGamer {
 		buttonUp = Controller.Button(14, buttonScanTime);
 		buttonDown = Controller.Button(15, buttonScanTime);
 		buttonLeft = Controller.Button(13, buttonScanTime);
-		buttonRight = Controller.Button(16, buttonScanTime);
+		buttonRight = Controller.IsPulse ? Controller.Button(16, buttonScanTime) : Controller.Digital(16);
 	}
 
 	//---------------------------------------------------------------------------

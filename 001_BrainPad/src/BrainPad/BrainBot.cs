@@ -235,8 +235,7 @@ namespace BrainPad
         /// </summary>
         internal static int Scale(double value, int originalMin, int originalMax, int scaleMin, int scaleMax)
         {
-            double scale = (double)(scaleMax - scaleMin) / (double)(originalMax - originalMin);
-            int result = (int)(scaleMin + ((value - originalMin) * scale));
+            int result = (int)(scaleMin + ((value - originalMin) * (scaleMax - scaleMin) / (double)(originalMax - originalMin)));
 
             result = result > scaleMax ? scaleMax : result;
             result = result < scaleMin ? scaleMin : result;
