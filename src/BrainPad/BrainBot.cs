@@ -6,8 +6,8 @@ namespace BrainPad
     {
         static IOModule i2cBus;
 
-        static double[] data5 = new double[5];
-        static double[] data4 = new double[4];
+        static double[] motorCommand = new double[5];
+        static double[] headlightCommand = new double[4];
 
         static IOModule sound;
         static IOModule distance;
@@ -20,7 +20,7 @@ namespace BrainPad
         public const uint GROUND_SENSOR_LEFT = 2;
         public const uint GROUND_SENSOR_BOTH = 3;
 
-        static bool isInitiaized = false;
+        static bool isInitialized = false;
         static bool invertLeftMotor = false;
         static bool invertRightMotor = false;
 
@@ -30,9 +30,9 @@ namespace BrainPad
         /// </summary>
         static void InitializeInternal()
         {
-            if (!isInitiaized)
+            if (!isInitialized)
             {
-                isInitiaized = true;
+                isInitialized = true;
                 i2cBus = Controller.I2cBus(1);
 
                 // The sound module is created only on this board. Elsewhere it stays null, and the
@@ -105,7 +105,7 @@ namespace BrainPad
             }
 
             // The first byte selects the motor command. The light command uses 0x1 instead.
-            data5[0] = (byte) 0x2;
+            motorCommand[0] = (byte) 0x2;
 
             int l = Scale(leftSpeed, -100, 100, -255, 255);
             int r = Scale(rightSpeed, -100, 100, -255, 255);
@@ -114,32 +114,32 @@ namespace BrainPad
             // speed falls to the else branch and sends 0 on both.
             if (l > 0)
             {
-                data5[1] = (byte)l;
-                data5[2] = 0x0;
+                motorCommand[1] = (byte)l;
+                motorCommand[2] = 0x0;
             }
             else
             {
                 l *= -1;
 
-                data5[1] = 0x0;
-                data5[2] = (byte)l;
+                motorCommand[1] = 0x0;
+                motorCommand[2] = (byte)l;
             }
 
             if (r > 0)
             {
-                data5[3] = (byte)r;
-                data5[4] = 0x0;
+                motorCommand[3] = (byte)r;
+                motorCommand[4] = 0x0;
             }
             else
             {
                 r *= -1;
 
-                data5[3] = 0x0;
-                data5[4] = (byte) r;
+                motorCommand[3] = 0x0;
+                motorCommand[4] = (byte) r;
             }
             try
             {
-                Controller.Out(i2cBus, data5);
+                Controller.Out(i2cBus, motorCommand);
             }
             catch
             {
@@ -161,14 +161,14 @@ namespace BrainPad
             InitializeInternal();
             uint rgb = (uint)color;
 
-            data4[0] = (byte) 0x1;
-            data4[1] = (byte) (rgb >> 16);
-            data4[2] = (byte) (rgb >> 8);
-            data4[3] = (byte) (rgb);
+            headlightCommand[0] = (byte) 0x1;
+            headlightCommand[1] = (byte) (rgb >> 16);
+            headlightCommand[2] = (byte) (rgb >> 8);
+            headlightCommand[3] = (byte) (rgb);
 
             try
             {
-                Controller.Out(i2cBus, data4);
+                Controller.Out(i2cBus, headlightCommand);
             }
             catch
             {
