@@ -105,7 +105,7 @@ namespace BrainPad
             }
 
             // The first byte selects the motor command. The light command uses 0x1 instead.
-            motorCommand[0] = (byte) 0x2;
+            motorCommand[0] = 0x2;
 
             int l = Scale(leftSpeed, -100, 100, -255, 255);
             int r = Scale(rightSpeed, -100, 100, -255, 255);
@@ -114,7 +114,7 @@ namespace BrainPad
             // speed falls to the else branch and sends 0 on both.
             if (l > 0)
             {
-                motorCommand[1] = (byte)l;
+                motorCommand[1] = l;
                 motorCommand[2] = 0x0;
             }
             else
@@ -122,12 +122,12 @@ namespace BrainPad
                 l *= -1;
 
                 motorCommand[1] = 0x0;
-                motorCommand[2] = (byte)l;
+                motorCommand[2] = l;
             }
 
             if (r > 0)
             {
-                motorCommand[3] = (byte)r;
+                motorCommand[3] = r;
                 motorCommand[4] = 0x0;
             }
             else
@@ -135,7 +135,7 @@ namespace BrainPad
                 r *= -1;
 
                 motorCommand[3] = 0x0;
-                motorCommand[4] = (byte) r;
+                motorCommand[4] = r;
             }
             try
             {
@@ -161,7 +161,7 @@ namespace BrainPad
             InitializeInternal();
             uint rgb = (uint)color;
 
-            headlightCommand[0] = (byte) 0x1;
+            headlightCommand[0] = 0x1;
             headlightCommand[1] = (byte) (rgb >> 16);
             headlightCommand[2] = (byte) (rgb >> 8);
             headlightCommand[3] = (byte) (rgb);
@@ -235,7 +235,7 @@ namespace BrainPad
         /// </summary>
         internal static int Scale(double value, int originalMin, int originalMax, int scaleMin, int scaleMax)
         {
-            int result = (int)(scaleMin + ((value - originalMin) * (scaleMax - scaleMin) / (double)(originalMax - originalMin)));
+            int result = (int)(scaleMin + ((value - originalMin) * (scaleMax - scaleMin) / (originalMax - originalMin)));
 
             result = result > scaleMax ? scaleMax : result;
             result = result < scaleMin ? scaleMin : result;
